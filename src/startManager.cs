@@ -267,8 +267,7 @@ public class startManager : MonoBehaviour
         if (QualitySettings.GetQualityLevel() != quality)
         {
             QualitySettings.SetQualityLevel(quality, true);
-            // The log reads the name at gameSettings.graphicsQuality, not at the level just set.
-            Debug.Log("Set GraphicsQuality to " + names[gameSettings.graphicsQuality]);
+            Debug.Log("Set GraphicsQuality to " + names[quality]);
         }
     }
 

@@ -1,0 +1,7 @@
+public enum eShowAdType
+{
+    arcadeStart,
+    arcadeClear,
+    rllStart,
+    rllClear
+}
