@@ -55,9 +55,7 @@ public class Program
             case "click":
                 Engine.Press(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                 Engine.Frame();
-                Engine.Release();
-                Engine.Frame();
-                break;
+                goto case "release";
             case "press":
                 Engine.Press(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                 Engine.Frame();
@@ -65,9 +63,13 @@ public class Program
             case "release":
                 Engine.Release();
                 Engine.Frame();
+                // A button or a field takes its input in the frame it is drawn in; the next frame
+                // shows what that did.
+                Engine.Frame();
                 break;
             case "type":
                 Engine.Type(line.Substring(5).Replace("\\b", "\b"));
+                Engine.Frame();
                 Engine.Frame();
                 break;
             case "load":

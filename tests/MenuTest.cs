@@ -45,6 +45,12 @@ public class MenuTest : IDisposable
     protected static string StartToMenu()
     {
         Program.Start();
+        return ToMenu();
+    }
+
+    /// <summary>Skips the intro and agrees to the statement.</summary>
+    protected static string ToMenu()
+    {
         return Run("wait 4", "click 960 1012", "wait 4", "click 960 800", "wait 2");
     }
 
