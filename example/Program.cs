@@ -53,13 +53,14 @@ public class Program
                 }
                 break;
             case "click":
-                Engine.Press(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
-                Engine.Frame();
-                goto case "release";
             case "press":
                 Engine.Press(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                 Engine.Frame();
-                break;
+                if (words[0] == "press")
+                {
+                    break;
+                }
+                goto case "release";
             case "release":
                 Engine.Release();
                 Engine.Frame();
