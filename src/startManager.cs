@@ -1752,8 +1752,8 @@ public class startManager : MonoBehaviour
         {
             if (arcadeIn == null)
             {
-                // A null entry ends the whole loop, so heroes after it are not copied.
-                break;
+                // A null entry is skipped; the heroes after it are still copied.
+                continue;
             }
             result.Add(new ArcadeData());
             if (string.IsNullOrEmpty(arcadeIn.player_name))

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -195,8 +196,10 @@ public class MenuJobTests : MenuTest
     public void LowMemory_DropsGraphicsToLevelZeroAndKeepsIt()
     {
         Program.Start();
+        Assert.Contains("log: Set GraphicsQuality to Low" + Environment.NewLine, output.ToString());
         Run("lowmemory");
         Assert.Equal(0, QualitySettings.GetQualityLevel());
+        Assert.Contains("log: Set GraphicsQuality to Very Low", output.ToString());
         ToMenu();
         Assert.Equal(0, QualitySettings.GetQualityLevel());
     }
